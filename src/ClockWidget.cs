@@ -1,0 +1,28 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.UI;
+using System;
+
+public class ClockWidget : MonoBehaviour {
+
+    Text timeWidget;
+
+    // Use this for initialization
+    void Start () {
+        timeWidget = GetComponent<Text>();
+        StartCoroutine(GetTime());
+    }
+	
+    IEnumerator GetTime()
+    {
+        while (true)
+        {
+            // Only minutes are zero-padded: 9 hours 5 minutes shows as "9:05".
+            timeWidget.text = System.DateTime.Now.Hour + ":" + System.DateTime.Now.Minute.ToString("00");
+            // Refreshing each second keeps the display at most one second behind.
+            yield return new WaitForSeconds(1f);
+        }
+    }
+
+
+}
