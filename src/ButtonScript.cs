@@ -52,6 +52,7 @@ public class ButtonScript : MonoBehaviour
 		// work.
 		if (!hover) {
 			hover = true;
+			transform.position = getHoverPosition ();
 			// Only application buttons swap layers, lifting the icon above its own backdrop while
 			// hovered.
 			if (name.StartsWith ("ApplicationButton")) {
@@ -65,6 +66,7 @@ public class ButtonScript : MonoBehaviour
 	{
 		if (hover) {
 			hover = false;
+			transform.position = originalPos;
 			if (name.StartsWith ("ApplicationButton")) {
 				iconSprite.sortingOrder=1;
 				GetComponent<SpriteRenderer>().sortingOrder=0;

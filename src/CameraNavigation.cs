@@ -198,6 +198,10 @@ public class CameraNavigation : MonoBehaviour
                 }
                 tempObject = hit.collider.gameObject;
                 tempObject.GetComponent<ButtonScript>().HoverOn();
+                if (tooltip)
+                {
+                    tooltip.text = tempObject.GetComponent<ButtonScript>().tooltipText;
+                }
                 canClick = true;
             }
             else
