@@ -15,6 +15,7 @@ public class CameraPosition : MonoBehaviour
         if (ind != currentWaypoint)
         {
             currentWaypoint = ind;
+            transform.position = points[ind].position;
             StartCoroutine(Wait());
         }
         
