@@ -65,6 +65,7 @@ public class CameraCast : MonoBehaviour
                     {
                         tempPoint = hit.collider.gameObject.GetComponent<Waypoint>();
                         timer = true;
+                        time = 0;
 
                         cursorStatic.SetActive(false);
                         cursorAnimated.SetActive(true);
@@ -92,6 +93,15 @@ public class CameraCast : MonoBehaviour
                 time = 0;
             }
         }
+        else
+        {
+            tempPoint = null;
+            timer = false;
+
+            cursorStatic.SetActive(true);
+            cursorAnimated.SetActive(false);
+            time = 0;
+        }
 
         //for app links and web links
         if (Physics.Raycast(ray, out hit, Mathf.Infinity, mask))
@@ -111,6 +121,13 @@ public class CameraCast : MonoBehaviour
                 currentType = string.Empty;
                 canClick = false;
             }
+        }
+        else
+        {
+            currendId = string.Empty;
+            currendWebAdress = string.Empty;
+            currentType = string.Empty;
+            canClick = false;
         }
 
         Debug.DrawRay(ray.origin, ray.direction * 1000f, new Color(1, 0.922f, 0.016f, 1));

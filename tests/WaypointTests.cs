@@ -18,6 +18,11 @@ public class WaypointTests
         scene.Gaze("AppLink");
         Scene.Frame(1);
         Assert.Equal((false, true), (scene["CursorAnimated"].activeSelf, scene["CursorStatic"].activeSelf));
+        scene.Gaze("Waypoint1");
+        Scene.Frame(2);
+        scene.Gaze(null);
+        Scene.Frame(2);
+        Assert.Equal(new Vector3(0, 0, 0), scene["Main Camera"].transform.position);
 
         scene.Gaze("Waypoint1");
         Scene.Frame(2);
@@ -52,6 +57,9 @@ public class WaypointTests
         scene["AppLink"].layer = 8;
         scene.Tap("AppLink");
         Assert.Equal("com.example.spacewalk", VRApps.launchedPackage);
+        VRApps.launchedPackage = null;
+        scene.Tap(null);
+        Assert.Null(VRApps.launchedPackage);
         scene.Tap("WebLinkLink", "Trigger");
         Assert.Equal("https://example.com/tour", Application.openedURL);
     }
