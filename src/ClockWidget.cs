@@ -18,7 +18,8 @@ public class ClockWidget : MonoBehaviour {
         while (true)
         {
             // Only minutes are zero-padded: 9 hours 5 minutes shows as "9:05".
-            timeWidget.text = System.DateTime.Now.Hour + ":" + System.DateTime.Now.Minute.ToString("00");
+            System.DateTime now = System.DateTime.Now;
+            timeWidget.text = now.Hour + ":" + now.Minute.ToString("00");
             // Refreshing each second keeps the display at most one second behind.
             yield return new WaitForSeconds(1f);
         }
