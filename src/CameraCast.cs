@@ -166,7 +166,7 @@ public class CameraCast : MonoBehaviour
             Debug.Log("Launching application " + currendId);
             AndroidJavaClass vrApps = new AndroidJavaClass("com.vr_launcher.plugin.VRApps");
             AndroidJavaObject activity = (new AndroidJavaClass("com.unity3d.player.UnityPlayer")).GetStatic<AndroidJavaObject>("currentActivity");
-            AndroidJavaObject retObj = vrApps.CallStatic<AndroidJavaObject>("launchVRApplication", activity, currendId);
+            vrApps.CallStatic<AndroidJavaObject>("launchVRApplication", activity, currendId);
 
         }
         else if (currentType == "WebLink")

@@ -260,7 +260,7 @@ public class CameraNavigation : MonoBehaviour
         Debug.Log("Launching application " + packageName);
         AndroidJavaClass vrApps = new AndroidJavaClass("com.vr_launcher.plugin.VRApps");
         AndroidJavaObject activity = (new AndroidJavaClass("com.unity3d.player.UnityPlayer")).GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaObject retObj = vrApps.CallStatic<AndroidJavaObject> ("launchVRApplication", activity, packageName);
+        vrApps.CallStatic<AndroidJavaObject> ("launchVRApplication", activity, packageName);
         // Stored statically so AppLaunch can clear it when the launcher's GUI runs again.
         lastPackageNameLaunched = packageName;
     }
@@ -270,7 +270,7 @@ public class CameraNavigation : MonoBehaviour
         Debug.Log ("Starting shake detection service ");
         AndroidJavaClass vrApps = new AndroidJavaClass("com.vr_launcher.plugin.VRApps");
         AndroidJavaObject activity = (new AndroidJavaClass("com.unity3d.player.UnityPlayer")).GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaObject retObj = vrApps.CallStatic<AndroidJavaObject>("launchService", activity);
+        vrApps.CallStatic<AndroidJavaObject>("launchService", activity);
     }
 
     /// <summary>
