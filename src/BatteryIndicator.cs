@@ -53,8 +53,7 @@ public class BatteryIndicator : MonoBehaviour {
         try {
 			string batteryCapacity = File.ReadAllText ("/sys/class/power_supply/battery/capacity");
 			// int.Parse accepts the trailing newline the file usually ends with.
-			int val = int.Parse (batteryCapacity);
-			return val;
+			return int.Parse (batteryCapacity);
 		} catch (System.Exception ex) {
 			Debug.Log ("Failed to read battery power; " + ex.Message);
 		}
